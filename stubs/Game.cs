@@ -99,7 +99,7 @@ public class UIAtlas : MonoBehaviour{
         public string name;
         public Rect outer, inner;
     }
-    public enum Coordinates { BottomLeft, TopLeft }
+    public enum Coordinates { TopLeft }
 
     public Coordinates coordinates;
     public Material spriteMaterial;
@@ -147,7 +147,7 @@ public class StopData{
 }
 
 public static class RoadLane{
-    public const int Cars = 1, Trams = 2, Trains = 4;
+    public const int Cars = 1, Trains = 2;
 }
 
 public class RoadType{

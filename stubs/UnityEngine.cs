@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine{
-    public enum HideFlags { None, DontSave }
+    public enum HideFlags { DontSave }
 
     public class Object{
         public HideFlags hideFlags;

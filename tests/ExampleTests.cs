@@ -18,7 +18,7 @@ namespace PatchPlus.Tests{
                 Console.SetOut(console);
             }
             foreach (var line in new[] { "road-velvavan3bp roads/road road lanes=3,parking,buslane", "BINGAME1shop buildingame/Commercial",
-                "metro-stop-03 types: metro, tram", "PP_forceRandomColors: True", "Preview lanes=0,shoulder: lanes 0/0", "mask 5 -> 1",
+                "metro-stop-03 types: metro, tram", "PP_forceRandomColors: True", "Preview lanes=0,shoulder: lanes 0/0", "mask 3 -> 1",
                 "Line name: Line 4, HUD: Line 4", "By -!- Quality: Bus B, Bus C, Bus A", "> speed", "> SimulationSpeed: 3", "chat: hello" })
                 Assert.Contains(line, output.ToString());
         }
