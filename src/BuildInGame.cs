@@ -36,7 +36,7 @@ namespace PatchPlus{
         {
             EnsureStrings();
             EnsureAtlas (ds);
-            PopluateMenus(ds);
+            PopulateMenus(ds);
         }
 
         public static void EnsureStrings(){
@@ -81,7 +81,7 @@ namespace PatchPlus{
                         // way.
                         Shader textureShader = ads.m_atlasInfo[0].m_atlas.spriteMaterial.shader;
                         var textureMaterial = new Material(textureShader);
-                        textureMaterial.mainTexture = LoadTextureFromRessource("PPIcons.png");
+                        textureMaterial.mainTexture = LoadTextureFromResource("PPIcons.png");
                         newAtlas.m_atlas.spriteMaterial = textureMaterial;
                         newAtlas.m_atlas.pixelPerfect = true;
                         List<UIAtlas.Sprite> atlasSprites = newAtlas.m_atlas.spriteList = new List<UIAtlas.Sprite>();
@@ -96,7 +96,7 @@ namespace PatchPlus{
         }
 
 
-        public static Texture2D LoadTextureFromRessource(string id){
+        public static Texture2D LoadTextureFromResource(string id){
             // The 16x16 size is only a start value; LoadImage resizes the texture to the image.
             Texture2D bt = new Texture2D(16, 16, TextureFormat.ARGB32, false);
             var assembly = Assembly.GetExecutingAssembly();
@@ -129,7 +129,7 @@ namespace PatchPlus{
             return menu;
         }
 
-        public static bool PopluateMenus(DataStoreManager ds){
+        public static bool PopulateMenus(DataStoreManager ds){
             var menu = GetOrCreateMenuDataStore(ds, "BuildInGameMenu");
             var menuprops = GetOrCreateMenuDataStore(ds, "BuildPropsMenu");
 

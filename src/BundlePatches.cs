@@ -31,7 +31,7 @@ namespace PatchPlus{
                             // menu is treated as patched and nothing is inserted.
                             if (IsMenuPatched(m_mds, "pedestrian-street-velvavan00"))
                                 continue;
-                            InsertPedestrainRoads(m_mds);
+                            InsertPedestrianRoads(m_mds);
                             break;
                         case "Basic Road Menu":
                             // Same marker check as above, using the first road added by
@@ -87,19 +87,19 @@ namespace PatchPlus{
             return newitem;
         }
 
-        public static MenuDataStore.MenuItemInfo InsertPedestrain_Menu(MenuDataStore m_mds, string name, string options) {
+        public static MenuDataStore.MenuItemInfo InsertPedestrian_Menu(MenuDataStore m_mds, string name, string options) {
             return InsertRoad_Menu(m_mds, "pedestrian-street", "pedestrian-street", name, options);
         }
         public static MenuDataStore.MenuItemInfo InsertRoad_Menu(MenuDataStore m_mds, string name, string options) {
             return InsertRoad_Menu(m_mds, "road", "road", name, options);
         }
 
-        public static void InsertPedestrainRoads(MenuDataStore m_mds){
+        public static void InsertPedestrianRoads(MenuDataStore m_mds){
             // This name must stay first and match the marker checked in InternalRefreshSearchData.
-            InsertPedestrain_Menu(m_mds, "pedestrian-street-velvavan00", "lanes=0");
-            InsertPedestrain_Menu(m_mds, "pedestrian-street-velvavan00s", "lanes=0,shoulder");
-            InsertPedestrain_Menu(m_mds, "pedestrian-street-velvavan02", "lanes=2");
-            InsertPedestrain_Menu(m_mds, "pedestrian-street-velvavan02s", "lanes=2,shoulder");
+            InsertPedestrian_Menu(m_mds, "pedestrian-street-velvavan00", "lanes=0");
+            InsertPedestrian_Menu(m_mds, "pedestrian-street-velvavan00s", "lanes=0,shoulder");
+            InsertPedestrian_Menu(m_mds, "pedestrian-street-velvavan02", "lanes=2");
+            InsertPedestrian_Menu(m_mds, "pedestrian-street-velvavan02s", "lanes=2,shoulder");
         }
         public static void InsertRoads(MenuDataStore m_mds){
             // This name must stay first and match the marker checked in InternalRefreshSearchData.
