@@ -40,14 +40,13 @@ namespace PatchPlus{
         }
 
         public static void EnsureStrings(){
-            Locale locale;
-                locale = Singleton<Locale>.instance;
+            Locale locale = Singleton<Locale>.instance;
             // Checks only the first key; both strings are always added together.
             if(locale.m_currentLocaleDictionary.ContainsKey("GUI_HINT_tools-buildingame"))
                 return;
 
-                locale.m_currentLocaleDictionary.Add("GUI_HINT_tools-buildingame", "Buildings");
-                locale.m_currentLocaleDictionary.Add("GUI_HINT_tools-BuildProps", "Build Props");
+            locale.m_currentLocaleDictionary.Add("GUI_HINT_tools-buildingame", "Buildings");
+            locale.m_currentLocaleDictionary.Add("GUI_HINT_tools-BuildProps", "Build Props");
         }
 
         public static UIAtlas.Sprite CreateUIAtlasIcon(string name, int x, int y, int size) {
@@ -55,7 +54,7 @@ namespace PatchPlus{
             sprite.name = name;
             // Sprites are square; with TopLeft coordinates, icon 1 sits at (0,0) and icon 2 at
             // (40,0), each 40 px.
-            sprite.outer.Set((float)x, (float)y, (float)size, (float)size);
+            sprite.outer.Set(x, y, size, size);
             sprite.inner = sprite.outer;
             return sprite;
         }

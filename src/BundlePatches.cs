@@ -68,8 +68,7 @@ namespace PatchPlus{
         /// is passed on unchanged to the road tool.
         /// </summary>
         public static MenuDataStore.MenuItemInfo InsertRoad_Menu(MenuDataStore m_mds, string submenu2, string m_object, string name, string options) {
-            MenuDataStore.MenuItemInfo newitem;
-            newitem = new MenuDataStore.MenuItemInfo();
+            MenuDataStore.MenuItemInfo newitem = new MenuDataStore.MenuItemInfo();
             newitem.m_menu = "tools";
             newitem.m_subMenu1 = "roads";
             newitem.m_subMenu2 = submenu2;

@@ -10,17 +10,15 @@ namespace PatchPlus{
         /// </summary>
         public static void PreviewGenerate(string options, RoadType type)
         {
-            string[] array = options.Split(',');
-            foreach (string current in array)
+            foreach (string option in options.Split(','))
             {
-                string text = current;
-                switch (text)
+                switch (option)
                 {
                     case "lanes=0":
                         {
                             // Zero lanes in both directions gives the pedestrian street with no
                             // vehicle lanes.
-                            type.m_laneCountA = (type.m_laneCountB = 0);
+                            type.m_laneCountA = type.m_laneCountB = 0;
                             continue;
                         }
                 }

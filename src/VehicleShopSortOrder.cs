@@ -14,16 +14,13 @@ namespace PatchPlus{
         /// Doubles the dropdown and fills only the first six new slots, so with more than six
         /// original options the remaining slots stay null.
         /// </summary>
-        public static void Refresh(VehicleShopDialog obj)
+        public static void Refresh(VehicleShopDialog that)
         {
-            VehicleShopDialog that = (VehicleShopDialog)obj;
-            
-            string[] options;
             int len = that.m_sortDropdown.m_options.Length;
 
             // With six built-in options, indices 0-5 keep the originals and 6-11 hold the reversed
             // ones, e.g. index 8 is reversed quality.
-            options = new string[len * 2];
+            string[] options = new string[len * 2];
             
             that.m_sortDropdown.m_options.CopyTo(options, 0);
             
@@ -35,9 +32,8 @@ namespace PatchPlus{
             // list was extended above.
             that.m_sortDropdown.SetValue(lastSortOrder);
         }
-        public static void OnSortChange(VehicleShopDialog obj)
+        public static void OnSortChange(VehicleShopDialog that)
         {
-            VehicleShopDialog that = (VehicleShopDialog)obj;
             // Stored before the range check so that normal options are also remembered across
             // refreshes.
             lastSortOrder = that.m_sortDropdown.m_selected;
@@ -45,7 +41,7 @@ namespace PatchPlus{
             // here.
             if (that.m_sortDropdown.m_selected > 5)
             {
-                System.Collections.IComparer sortOrder = null;
+                IComparer sortOrder = null;
                 // Subtracting 6 maps a reversed entry back to the position of its original option.
                 switch (that.m_sortDropdown.m_selected - 6)
                 {
@@ -77,11 +73,11 @@ namespace PatchPlus{
         /// <summary>
         /// Reverses any comparer by swapping the arguments, so ties still compare equal.
         /// </summary>
-        public class ReverseSortOrder : System.Collections.IComparer
+        public class ReverseSortOrder : IComparer
         {
-            private System.Collections.IComparer _wrappedComparer;
+            private IComparer _wrappedComparer;
 
-            public ReverseSortOrder(System.Collections.IComparer wrappedComparer)
+            public ReverseSortOrder(IComparer wrappedComparer)
             {
                 _wrappedComparer = wrappedComparer;
             }
