@@ -136,21 +136,21 @@ namespace PatchPlus{
             var props = new List<MenuDataStore.MenuItemInfo>();
 
             for (int i = 0; i < ds.m_placeableDataStores.Length; i++) {
-                var mds = ds.m_placeableDataStores[i];
+                var pds = ds.m_placeableDataStores[i];
                 // Store names become sub-menu keys, e.g. "Default stops" becomes "stops".
-                string dsn = mds.m_dataStoreName.Replace(" ", "-");
+                string dsn = pds.m_dataStoreName.Replace(" ", "-");
                 dsn = dsn.Replace("default-", "").Replace("Default-", "");
                 // These stores are skipped entirely.
-                if (mds.m_dataStoreName == "X13 structures" || mds.m_dataStoreName == "Default stops")
+                if (pds.m_dataStoreName == "X13 structures" || pds.m_dataStoreName == "Default stops")
                     continue;
-                for (int j = 0, count= mds.m_placeableInfo.Length; j < count; j++) {
-                    PlaceableDataStore.PlaceableInfo pi = mds.m_placeableInfo[j];
+                for (int j = 0, count= pds.m_placeableInfo.Length; j < count; j++) {
+                    PlaceableDataStore.PlaceableInfo pi = pds.m_placeableInfo[j];
                     if (pi.m_gameObject is BuildingObject) {
                         if(!(pi.m_gameObject is DepotObject)) //You can't place a depot directly, so there is no need in displaying them.
                             prefabs.Add(CreateMenuItem(pi.m_gameObject, "buildingame", dsn, prefabs.Count));
                     }else if(pi.m_gameObject is TreeObject) {
                         props.Add(CreateMenuItem(pi.m_gameObject, "BuildProps", dsn, props.Count));
-                    }else if(pi.m_gameObject is PropObject && !(pi.m_gameObject is PillarObject) && mds.m_dataStoreName != "X01 stops") {
+                    }else if(pi.m_gameObject is PropObject && !(pi.m_gameObject is PillarObject) && pds.m_dataStoreName != "X01 stops") {
                         props.Add(CreateMenuItem(pi.m_gameObject, "BuildProps", dsn, props.Count));
                     }
                 }

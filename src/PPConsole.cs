@@ -101,8 +101,8 @@ namespace PatchPlus{
             if(args.Length > 1){
                 // Unparseable input makes the converter throw and leaves the growth value
                 // unchanged.
-                int newlayer = (int)TypeDescriptor.GetConverter(typeof(int)).ConvertFromString(args[1]);
-                gameState.m_cityGrowth = newlayer;
+                int growth = (int)TypeDescriptor.GetConverter(typeof(int)).ConvertFromString(args[1]);
+                gameState.m_cityGrowth = growth;
             }
             addMessage("CityGrowth: " + gameState.m_cityGrowth);
         }
